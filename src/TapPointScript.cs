@@ -9,11 +9,11 @@ public class TapPointScript : MonoBehaviour
 
     void OnTriggerEnter2D( Collider2D other ) 
 	{ 
-		// Reports the colliding object's parent to CharacterScript. The collider must have a
-		// parent transform, or reading .parent throws.
-		GameObject go = other.transform.parent.gameObject;
+		// Reports the colliding object's parent to CharacterScript; a collider with no parent is
+		// not the runner's feet.
+		if( !other.transform.parent ) { return; }
 
-		if( !go ) { return; }
+		GameObject go = other.transform.parent.gameObject;
 
 		CharacterScript player_script = go.GetComponent<CharacterScript> ();
 
@@ -22,11 +22,9 @@ public class TapPointScript : MonoBehaviour
 
     void OnTriggerExit2D( Collider2D other ) 
 	{
-		if( !other ) { return; }
+		if( !other || !other.transform.parent ) { return; }
 
 		GameObject go = other.transform.parent.gameObject;
-
-		if( !go ) { return; }
 
 		CharacterScript player_script = go.GetComponent<CharacterScript> ();
 
