@@ -62,5 +62,6 @@ public class CameraPan : MonoBehaviour {
   }
 
   public void PlayAudio() {
+    m_success_source.Play();
   }
 }

@@ -84,6 +84,10 @@ public class RootScript : MonoBehaviour
 
         m_pause_ui.gameObject.SetActive(false);
 
+        // The tutorial shows on a first play, before any best kick, and blocks input until closed.
+        m_tutorial_displayed = m_high_score <= 0;
+        m_tutorial_ui.gameObject.SetActive(m_tutorial_displayed);
+
 	    m_high_score_text.text = "Best Kick: " + String.Format("{0:0.00}", m_high_score);
 
         ChartboostSDK.Chartboost.cacheInterstitial(ChartboostSDK.CBLocation.Default);
@@ -112,12 +116,13 @@ public class RootScript : MonoBehaviour
 
     void LeaderboardPost()
     {
+        Social.ReportScore((long)(m_high_score * 100), m_leaderboard_id, LeaderboardPostCallback);
     }
     void LeaderboardPostCallback(bool success)
     { Debug.Log("LeaderboardPost: " + success); }
 
     void ShowLeaderBoard()
-    { Debug.Log("LeaderBoardShowAuth"); }
+    { Debug.Log("LeaderBoardShowAuth"); Social.ShowLeaderboardUI(); }
 
     public GameObject m_ai;
     public GameObject m_player;
@@ -141,7 +146,11 @@ public class RootScript : MonoBehaviour
     void TurnOnGameOver()
     {
         TurnOffGameOver();
-        m_game_over_bg_none.gameObject.SetActive(true);
+        bool share = IOSBridge.CanShare();
+        if (m_auth_worked && share) m_game_over_bg_all.gameObject.SetActive(true);
+        else if (m_auth_worked) m_game_over_bg_leaderboard_only.gameObject.SetActive(true);
+        else if (share) m_game_over_bg_share_only.gameObject.SetActive(true);
+        else m_game_over_bg_none.gameObject.SetActive(true);
     }
 
     void Update()
@@ -264,7 +273,14 @@ public class RootScript : MonoBehaviour
             m_high_score = height;
             m_high_score_text.text = "Best Kick: " + String.Format("{0:0.00}", m_high_score);
             SaveData.m_high_score = m_high_score;
+            // Every third new best asks for a review, until the player answers Rate or No thanks.
+            if (SaveData.m_review == 0 && ++SaveData.m_review_count >= 3)
+            {
+                SaveData.m_review_count = 0;
+                IOSBridge.AddNotification("Enjoying the game?", "Please rate it in the App Store.", "Later", "Rate", "No thanks");
+            }
             SaveData.Save();
+            m_camera.GetComponent<CameraPan>().PlayAudio();
             LeaderboardPost();
         }
         else
@@ -439,6 +455,7 @@ public class RootScript : MonoBehaviour
 
     public void ShareButtonClicked()
     {
+        IOSBridge.ShowShare(m_high_score_text.text);
     }
 
     /// <summary>

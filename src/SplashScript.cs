@@ -9,11 +9,13 @@ public class SplashScript : MonoBehaviour
 
 	void Start()
     {
+        Social.localUser.Authenticate(ProcessAuthentication);
         StartCoroutine( "DisplayScene" );
     }
 
     static private void ProcessAuthentication(bool success)
     {
+        RootScript.m_auth_worked = success;
     }
 
     /// <summary>
