@@ -223,16 +223,19 @@ namespace UnityEngine
                 body.grounded = hit.Count > 0;
             }
             touching.RemoveWhere(p => !p.Item1.gameObject.activeInHierarchy || !p.Item2.gameObject.activeInHierarchy);
+            var changed = new List<(Collider2D own, Collider2D trigger, bool now)>();
             foreach (Collider2D own in colliders.Where(c => Body(c) is Rigidbody2D b && !b.isKinematic && !b.asleep))
                 foreach (Collider2D trigger in colliders.Where(c => c.isTrigger && c != own && Body(c) == null))
-                {
-                    bool now = own.bounds.Overlaps(trigger.bounds);
-                    if (now == touching.Contains((own, trigger))) continue;
-                    string message = now ? "OnTriggerEnter2D" : "OnTriggerExit2D";
-                    if (now) touching.Add((own, trigger)); else touching.Remove((own, trigger));
-                    Send(trigger.gameObject, message, own);
-                    Send(own.gameObject, message, trigger);
-                }
+                    if (own.bounds.Overlaps(trigger.bounds) != touching.Contains((own, trigger)))
+                        changed.Add((own, trigger, !touching.Contains((own, trigger))));
+            // Exits first, so a body that leaves one zone as it enters the next ends up inside the next.
+            foreach (var (own, trigger, now) in changed.OrderBy(c => c.now))
+            {
+                string message = now ? "OnTriggerEnter2D" : "OnTriggerExit2D";
+                if (now) touching.Add((own, trigger)); else touching.Remove((own, trigger));
+                Send(trigger.gameObject, message, own);
+                Send(own.gameObject, message, trigger);
+            }
         }
     }
 }
