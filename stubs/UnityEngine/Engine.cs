@@ -47,7 +47,6 @@ namespace UnityEngine
         {
             Unload();
             errors.Clear();
-            Input.NextFrame(false);
             Input.NextFrame(true);
             Input.NextFrame(false);
             ChartboostSDK.Chartboost.Reset();
