@@ -6,7 +6,7 @@ using Xunit;
 // read in its output.
 public class NativeTests : Play
 {
-    const string Round = "press W\nwait 0.02\npress RightArrow\nwait 5\npress UpArrow\nwait 8\n";
+    const string OneRound = "press W\nwait 0.02\npress RightArrow\nwait 5\npress UpArrow\nwait 8\n";
 
     string Example(string script)
     {
@@ -28,7 +28,7 @@ public class NativeTests : Play
     [Fact]
     public void TheGameOverPanelSharesTheBestKickAsTheBestTextShowsIt()
     {
-        string seen = Example("wait 3.52\nclick tutorial_button\n" + Round + "click share_button\nlook\n");
+        string seen = Example("wait 3.52\nclick tutorial_button\n" + OneRound + "click share_button\nlook\n");
         string best = seen.Split("text high_score_text: ")[1].Split('\n')[0];
         Assert.StartsWith("Best Kick: ", best);
         Assert.Contains("Share: " + best + "\n", seen);
@@ -37,8 +37,8 @@ public class NativeTests : Play
     [Fact]
     public void TheThirdNewBestAsksForAReviewAndRateOpensTheStore()
     {
-        string seen = Example("wait 3.52\nclick tutorial_button\n" + Round + "click score_button\nwait 0.6\n" + Round +
-            "click score_button\nwait 0.2\n" + Round + "alert 1\n");
+        string seen = Example("wait 3.52\nclick tutorial_button\n" + OneRound + "click score_button\nwait 0.6\n" + OneRound +
+            "click score_button\nwait 0.2\n" + OneRound + "alert 1\n");
         string[] bests = seen.Split("Sound: success");
         Assert.Equal(4, bests.Length);
         Assert.DoesNotContain("Alert:", bests[0] + bests[1] + bests[3]);
