@@ -110,7 +110,7 @@ public class RoundTests : Play
     }
 
     [Fact]
-    public void AnimalsKickARestingOpponentOnAndASecondKickReachesTheGoalOnce()
+    public void AnimalsKickARestingOpponentOnAndASecondKickReachesTheGoal()
     {
         Game();
         NoAnimals();
