@@ -113,9 +113,10 @@ namespace UnityEngine
 
         static void Remove(GameObject go)
         {
-            foreach (GameObject g in go.Subtree().ToList())
+            List<GameObject> gone = go.Subtree().ToList();
+            foreach (GameObject g in gone.Where(g => g.activeInHierarchy).ToList()) Send(g, "OnDisable");
+            foreach (GameObject g in gone)
             {
-                if (g.activeInHierarchy) Send(g, "OnDisable");
                 g.destroyed = true;
                 scene.Remove(g);
             }
