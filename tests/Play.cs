@@ -107,8 +107,10 @@ public abstract class Play : IDisposable
         for (int i = 0; i < 5000 && !Find("score_button"); ++i) Engine.Frame();
     }
 
+    // One round with no animal in the way, so its distance depends on the angle and the run alone.
     protected static float Round(float up, bool fast = false)
     {
+        NoAnimals();
         Aim(up);
         RunAndKick(fast);
         Land();
