@@ -37,7 +37,11 @@ public static class Program
                 break;
             case "click":
                 Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == arg && b.interactable);
-                if (button) button.onClick.Invoke();
+                if (button)
+                {
+                    button.onClick.Invoke();
+                    Engine.EndFrame();
+                }
                 else Console.WriteLine(arg + " is not there to click");
                 break;
             case "alert":

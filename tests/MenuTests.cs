@@ -11,8 +11,9 @@ public class MenuTests : Play
         Launch();
         Frames(149);
         Assert.True(Find("splash_button"));
-        Frames(2);
+        Frames(1);
         Assert.True(Find("root"));
+        Assert.False(Find("foul_ui"));
         if (Find("tutorial_button")) Do("wait 0.5", "click tutorial_button");
         float best = Round(0);
         Launch();
@@ -31,6 +32,7 @@ public class MenuTests : Play
         Game();
         Round(0);
         Do("click score_button");
+        Assert.Equal(3, UnityEngine.Object.FindObjectsOfType<DogScript>().Length);
         Assert.Equal(0, Count("Ad: interstitial"));
         Assert.True(Find("giant_leg"));
         Assert.Equal(11, At("ai").x);
@@ -112,7 +114,7 @@ public class MenuTests : Play
         Do("click tutorial_button");
         Assert.True(Find("tutorial_ui"));
         Assert.True(Find("giant_leg"));
-        Do("wait 0.5", "click tutorial_button", "wait 0.02");
+        Do("wait 0.5", "click tutorial_button");
         Assert.False(Find("tutorial_ui"));
         Press(KeyCode.W);
         Assert.False(Find("giant_leg"));

@@ -58,26 +58,38 @@ namespace UnityEngine
         public static void Frame()
         {
             Input.NextFrame(true);
-            for (List<MonoBehaviour> fresh; (fresh = Live().Where(b => !b.started).ToList()).Count > 0;)
-                foreach (MonoBehaviour b in fresh.Where(b => b.gameObject.activeInHierarchy && !b.started))
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
+            StartAll();
             Broadcast("FixedUpdate");
             Physics();
             Broadcast("Update");
             foreach (Routine r in routines.ToList())
                 if (r.owner.gameObject.activeInHierarchy && (r.wait -= Step) <= 0.0001f) Resume(r);
             Broadcast("LateUpdate");
+            Input.NextFrame(false);
+            EndFrame();
+        }
+
+        // Host side: the end of a frame, which a click handled as inside one ends with too: what
+        // Destroy marked goes, then a pending LoadLevel loads and starts its scene.
+        public static void EndFrame()
+        {
             foreach (GameObject go in doomed.ToList()) Remove(go);
             doomed.Clear();
-            Input.NextFrame(false);
             if (pendingLevel != null)
             {
                 Unload();
                 Load(pendingLevel);
             }
+        }
+
+        static void StartAll()
+        {
+            for (List<MonoBehaviour> fresh; (fresh = Live().Where(b => !b.started).ToList()).Count > 0;)
+                foreach (MonoBehaviour b in fresh.Where(b => b.gameObject.activeInHierarchy && !b.started))
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
         }
 
         static IEnumerable<MonoBehaviour> Live()
@@ -100,6 +112,7 @@ namespace UnityEngine
             foreach (GameObject go in scene.ToList())
                 if (go.activeInHierarchy && go.components.Any(c => !c.awake))
                     foreach (Component c in go.components.ToList()) Wake(c);
+            StartAll();
         }
 
         static void Unload()
