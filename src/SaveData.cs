@@ -55,19 +55,23 @@ public class SaveData : MonoBehaviour
         if (File.Exists(m_file_path))
         {
             FileStream fs = File.Open(m_file_path, FileMode.Open);
-            // An empty file keeps the defaults. A file shorter than the full layout makes the
-            // reader throw partway through the reads.
+            // An empty file keeps the defaults. A file shorter than the full layout keeps the
+            // fields it holds whole, and the rest keep their values.
             if (fs.Length > 0)
             {
                 BinaryReader reader = new BinaryReader(fs);
-                m_high_score = reader.ReadDouble();
-                m_review = reader.ReadUInt32();
-                m_review_count = reader.ReadUInt32();
-                m_save_version = reader.ReadUInt32();
-                m_current_ai = reader.ReadUInt32();
-                m_current_player = reader.ReadUInt32();
-                m_boot_count = reader.ReadUInt32();
-                m_hipster_unlocked = reader.ReadUInt32();
+                try
+                {
+                    m_high_score = reader.ReadDouble();
+                    m_review = reader.ReadUInt32();
+                    m_review_count = reader.ReadUInt32();
+                    m_save_version = reader.ReadUInt32();
+                    m_current_ai = reader.ReadUInt32();
+                    m_current_player = reader.ReadUInt32();
+                    m_boot_count = reader.ReadUInt32();
+                    m_hipster_unlocked = reader.ReadUInt32();
+                }
+                catch (EndOfStreamException) { }
                 Debug.Log("current player "+m_current_player);
                 reader.Close();
                 Debug.Log("saved review is " + m_review);
