@@ -154,9 +154,10 @@ public class AICharScript : MonoBehaviour {
   }
 
   /// <summary>
-  /// Reset does not clear m_flying, so the next Launch is gated by m_plane_thrown alone.
+  /// Reset also ends a throw still in flight, so the next Launch is gated by m_plane_thrown alone.
   /// </summary>
   public void Reset() {
+    m_flying = false;
     transform.position = m_start_position;
     transform.rotation = m_start_rotation;
     transform.rigidbody2D.velocity = new Vector2(0, 0);
