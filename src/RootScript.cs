@@ -309,7 +309,7 @@ public class RootScript : MonoBehaviour
             //if we've failed 3 times we can try unborking
             if( m_tip_count % 3 == 0 && !m_sc2_new_unlock)
             {
-                if (next_unlock != 0)
+                if (txt && next_unlock != 0)
                 {
                     txt.text += "\nNext unlock at: " + String.Format("{0:0.00}", next_unlock);
                 }
@@ -319,7 +319,7 @@ public class RootScript : MonoBehaviour
                 ++m_failed_index;
                 if (m_failed_index >= m_failed_strings.Count) { m_failed_index = 0; }
             }
-            else if (next_unlock != 0)
+            else if (txt && next_unlock != 0)
             {
                 txt.text += "\n\nNext unlock at: " + String.Format("{0:0.00}", next_unlock);
             }
