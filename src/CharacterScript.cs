@@ -319,6 +319,7 @@ public class CharacterScript : MonoBehaviour {
 		{
 			// We've kicked the plane, tell the AI to fly!
 			m_ai_script.Launch();
+			m_throw_line_trigger = false;
 
 			// Stop movement
 			StopMoving();
