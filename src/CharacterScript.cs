@@ -255,9 +255,11 @@ public class CharacterScript : MonoBehaviour {
 				diff = playerX - pointX;
 
 			// Closeness to the tap point centre as a percentage. With halfWidth 2 and diff 0.5,
-			// percent is 25 and total 75. Past the edge, total goes negative.
+			// percent is 25 and total 75. Past the edge, total stays at 0.
 			float percent = (diff / halfWidth) * 100.0f;
 			float total = 100.0f - percent;
+			if (total < 0.0f)
+				total = 0.0f;
 
 			// Hack to make things more successful
 			if (total >= 93.0f)
