@@ -8,14 +8,14 @@ public class AICharScript : MonoBehaviour {
   public GameObject m_root;
   public GameObject m_player;
   private bool m_rotate_up = true;
-  private float m_rotation_speed = (float)175;
-  private float m_throw_speed = (float)140;
+  private float m_rotation_speed = 175.0f;
+  private float m_throw_speed = 140.0f;
   public Transform m_camera;
   private Quaternion m_start_rotation;
   private Vector2 m_start_position;
   private Vector2 m_player_start_position;
   private float m_player_x_diff;
-  private float m_player_speed_multiplier = (float)87;
+  private float m_player_speed_multiplier = 87.0f;
   private RootScript m_root_script;
   private bool m_flying;
   private bool m_collided;
@@ -27,7 +27,7 @@ public class AICharScript : MonoBehaviour {
   private GameObject m_animal;
   private Vector2 m_animal_velocity;
   private Quaternion m_quat;
-  private float m_torque = (float)8;
+  private float m_torque = 8.0f;
   private AudioSource m_crash_source;
   public AudioClip m_crash_sound;
   private bool m_landed_played;

@@ -40,7 +40,7 @@ public class TapPointGenerator : MonoBehaviour
 
         for( int j = 0; j < m_num; ++j )
         {
-            m_map.Add((float)j);
+            m_map.Add(j);
         }
 
         //createmap
@@ -49,7 +49,7 @@ public class TapPointGenerator : MonoBehaviour
         // within i..m_num-1.
         for( int i = 0; i < m_num; ++i )
         {
-            int j = (int)Random.Range( i, m_num );
+            int j = Random.Range( i, m_num );
             float t = m_map[i];
             m_map[i] = m_map[j];
             m_map[j] = t;
@@ -62,7 +62,7 @@ public class TapPointGenerator : MonoBehaviour
         {
             Debug.Log("second loop");
             new_pos.x = m_tap_start.position.x;
-            new_pos.x += (float)m_map[i] * m_tap_size;
+            new_pos.x += m_map[i] * m_tap_size;
             m_spawned.Add( Instantiate( m_tap_prefab, new_pos, Quaternion.identity ) as Transform );
         }
 
