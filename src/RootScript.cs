@@ -207,26 +207,26 @@ public class RootScript : MonoBehaviour
 
         // The distance is measured along x from the throw line, and a landing behind the line
         // scores 0.
-        float height = m_ai.transform.position.x - m_throw_line.transform.position.x;
+        float distance = m_ai.transform.position.x - m_throw_line.transform.position.x;
 
         TurnOnGameOver();
 
-        if (height < 0) //vert
-            height = 0f;
+        if (distance < 0)
+            distance = 0f;
 
         Text txt = null;
         GameObject score_ui = GameObject.Find("score_ui_text");
         if (score_ui) {
             txt = score_ui.GetComponent<Text>();
         }
-        if (height > m_high_score)
+        if (distance > m_high_score)
         {
             //is this the next greatest unlock
 
             float next_unlock = 0;
             for( int i = 0; i < m_unlock_scores.Count; ++i )
             {
-                if( height < m_unlock_scores[i] )
+                if( distance < m_unlock_scores[i] )
                 {
                     next_unlock = m_unlock_scores[i];
                     break;
@@ -245,7 +245,7 @@ public class RootScript : MonoBehaviour
                     // distance reaches it. For example, an old best of 80 and a new distance of 95
                     // crosses 90.
                     if (m_unlock_scores[i] > m_high_score
-                        && m_unlock_scores[i] <= height)
+                        && m_unlock_scores[i] <= distance)
                     {
                         is_new_unlock = true;
                         break;
@@ -259,10 +259,10 @@ public class RootScript : MonoBehaviour
 
             if (txt) {
                 if (is_new_unlock) {
-                    txt.text = "New customizable unlocked!!\nNew best throw!!\n\nDistance: " + String.Format("{0:0.00}", height); 
+                    txt.text = "New customizable unlocked!!\nNew best throw!!\n\nDistance: " + String.Format("{0:0.00}", distance); 
                 }
                 else {
-                    txt.text = "New best kick!!\n\nDistance: " + String.Format("{0:0.00}", height); 
+                    txt.text = "New best kick!!\n\nDistance: " + String.Format("{0:0.00}", distance); 
                 }
                 if (next_unlock != 0) {
                     txt.text += "\nNext unlock at: " + String.Format("{0:0.00}", next_unlock);
@@ -270,7 +270,7 @@ public class RootScript : MonoBehaviour
             }
 
             // Saved immediately, so the new best survives the app closing before Reset.
-            m_high_score = height;
+            m_high_score = distance;
             m_high_score_text.text = "Best Kick: " + String.Format("{0:0.00}", m_high_score);
             SaveData.m_high_score = m_high_score;
             // Every third new best asks for a review, until the player answers Rate or No thanks.
@@ -299,10 +299,10 @@ public class RootScript : MonoBehaviour
 
             if (txt) {
                 if (m_sc2_new_unlock) {
-                    txt.text = "Hipster unlocked!!\n\nDistance: " + String.Format("{0:0.00}", height); 
+                    txt.text = "Hipster unlocked!!\n\nDistance: " + String.Format("{0:0.00}", distance); 
                 }
                 else {
-                    txt.text = "Distance: " + String.Format("{0:0.00}", height);
+                    txt.text = "Distance: " + String.Format("{0:0.00}", distance);
                 }
             }
 
