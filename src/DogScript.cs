@@ -50,12 +50,11 @@ public class DogScript : MonoBehaviour {
 
 			Debug.Log("Dog Zone entered");
 
-			Vector2 pos;
-			pos = new Vector2();
+			Vector2 velocity = new Vector2();
 			// Passed to the opponent on entry to the zone; it is the same value the rabbit passes.
-			pos.x = 9.0f;
-			pos.y = 3.0f;
-			s.AnimalTriggerEntered(gameObject, pos);
+			velocity.x = 9.0f;
+			velocity.y = 3.0f;
+			s.AnimalTriggerEntered(gameObject, velocity);
 
 			// Start the animation to walk
 			Animator anim = GetComponent<Animator>();

@@ -44,12 +44,11 @@ public class RabbitScript : MonoBehaviour {
 
 			Debug.Log("Rabbit Zone entered");
 
-			Vector2 pos;
-			pos = new Vector2();
+			Vector2 velocity = new Vector2();
 			// Passed to the opponent on entry to the zone; it is the same value the dog passes.
-			pos.x = 9.0f;
-			pos.y = 3.0f;
-			s.AnimalTriggerEntered(gameObject, pos);
+			velocity.x = 9.0f;
+			velocity.y = 3.0f;
+			s.AnimalTriggerEntered(gameObject, velocity);
 
 			// Start the animation to walk
 			Animator anim = GetComponent<Animator>();
