@@ -20,7 +20,7 @@ public class RootScript : MonoBehaviour
     public Transform m_pause_ui;
     bool m_paused = false;
     Vector2 m_paused_vel;
-    float m_paused_tourqe;
+    float m_paused_torque;
 
     bool m_kick_angle_mode;
     public Transform m_giant_leg;
@@ -641,7 +641,7 @@ public class RootScript : MonoBehaviour
             m_player.rigidbody2D.isKinematic = true;
             m_paused_vel = m_ai.rigidbody2D.velocity;
             Debug.Log("paused velocity " + m_paused_vel.x + " " + m_paused_vel.y);
-            m_paused_tourqe = m_ai.rigidbody2D.angularVelocity;
+            m_paused_torque = m_ai.rigidbody2D.angularVelocity;
             m_ai.rigidbody2D.Sleep();
         }
     }
@@ -654,7 +654,7 @@ public class RootScript : MonoBehaviour
         m_ai.rigidbody2D.WakeUp();
         Debug.Log("paused velocity " + m_paused_vel.x + " " + m_paused_vel.y);
         m_ai.rigidbody2D.velocity = m_paused_vel;
-        m_ai.rigidbody2D.angularVelocity = m_paused_tourqe;
+        m_ai.rigidbody2D.angularVelocity = m_paused_torque;
     }
 
     public bool IsPaused()
